@@ -582,13 +582,15 @@ namespace MobileMailService3
 				try
 				{
 					string ok=mail.sendMainUsingBASP21();
+					if(ok.Length>0) throw new SmtpException(ok);
 				}
 				catch(SmtpException e1)
 				{
 					errorMessage="Error"+e1.ToString();
 				}
-				// A failed send is recognised only by the "Error" prefix added in the catch.
-				// Exceptions other than SmtpException are not caught here.
+				// A failed send is recognised by the "Error" prefix added in the catch, where the
+				// error text that SendMail returns arrives as an SmtpException. Other exceptions are
+				// not caught here.
 				if(errorMessage.IndexOf("Error")<0)
 				{
 					toOnForm();
