@@ -90,7 +90,7 @@ namespace MobileMailService3
 
 		private static string imagePath(string n)
 		{
-			return Path.Combine(Path.Combine(Application.StartupPath,"emoji"),n+".gif");
+			return Path.Combine("emoji",n+".gif");
 		}
 
 		public void setMainForm(MainForm mf)
