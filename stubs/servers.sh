@@ -15,18 +15,18 @@ wait_for() {
 }
 
 if ! listening 25; then
-	nohup python3 -u -m smtpd -n -c DebuggingServer 127.0.0.1:25 >"$SMTP_LOG" 2>&1 &
+	nohup python3 -u -m smtpd -n -c DebuggingServer 127.0.0.1:25 </dev/null >"$SMTP_LOG" 2>&1 &
 fi
 if ! listening 110; then
 	mkdir -p /tmp/mms-dovecot/mail
 	cp "$STUBS/pop3users" /tmp/mms-dovecot/users
 	chown -R dovecot:dovecot /tmp/mms-dovecot/mail
-	dovecot -c "$STUBS/dovecot.conf"
+	dovecot -c "$STUBS/dovecot.conf" </dev/null >>/tmp/mms-dovecot/dovecot.log 2>&1
 fi
 if ! listening 8931; then
 	nohup python3 "$STUBS/mmsContactServer.py" --port 8931 --newestVer 3.2 \
 		--mesNew "新しいバージョン3.2があります" --urlNew "http://127.0.0.1:8931/new" \
 		--mesUsu "モバイルメールサービスサポートページ" --urlUsu "http://127.0.0.1:8931/" \
-		>/tmp/mms-contact.log 2>&1 &
+		</dev/null >/tmp/mms-contact.log 2>&1 &
 fi
 wait_for 25 && wait_for 110 && wait_for 8931
