@@ -95,6 +95,7 @@ namespace MobileMailService3
 				ref STRING_NULL_VALUE,
 				ref STRING_NULL_VALUE,
 				ref STRING_NULL_VALUE);
+			//読み込み中はメッセージが処理されないので、ここで描画する
 			Application.DoEvents();
 		}
 	}
