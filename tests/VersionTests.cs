@@ -11,12 +11,12 @@ namespace MobileMailService3.Tests
 			VersionForm form = new VersionForm();
 			form.Show();
 
-			Assert.Equal("バージョン 3.1", Field(form).Text);
+			Assert.Equal("バージョン 3.1", VersionLabel(form).Text);
 			form.AcceptButton.PerformClick();
 			Assert.False(form.Visible);
 		}
 
-		private static Label Field(VersionForm form)
+		private static Label VersionLabel(VersionForm form)
 		{
 			return (Label)form.Controls["labelVersion"];
 		}
