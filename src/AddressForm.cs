@@ -40,6 +40,7 @@ namespace MobileMailService3
 		private System.Windows.Forms.Panel panel1;
 		private System.Windows.Forms.Label label1;
 		private MainForm mf;
+		private bool readError=false;
 		private System.Windows.Forms.Panel panel2;
 		private System.Windows.Forms.Label label3;
 		private System.Windows.Forms.Button buttonSend,buttonDelete;
@@ -306,25 +307,29 @@ namespace MobileMailService3
 		// アドレスの保存先決定
 		private void save(){
 			string filename = "address.xml";
+			if(readError) return;
 			// Create replaces the whole file, relative to the current directory as in load.
-			FileStream fs=new FileStream(filename,FileMode.Create);
+			using(FileStream fs=new FileStream(filename,FileMode.Create)){
 			XmlTextWriter xw=new XmlTextWriter(fs,System.Text.Encoding.UTF8);
 			xw.Formatting=Formatting.Indented;
 			dataSetAddress.WriteXml(xw);
 			xw.Close();
+			}
 		}
 		//アドレスの読み込み。
 		private void load(){
 			try{		
 				string filename="address.xml";
 				if(File.Exists(filename)){
-					FileStream fs=new FileStream(filename,FileMode.Open);
+					using(FileStream fs=new FileStream(filename,FileMode.Open)){
 					XmlTextReader xr=new XmlTextReader(fs);
 					dataSetAddress.ReadXml(xr);
 					xr.Close();
+					}
 				}
 			}catch(Exception e){
-				// A read error is ignored, and the form opens with whatever rows were read.
+				// The form opens with whatever rows were read, and save leaves the file as it is.
+				readError=true;
 				return;
 			}
 		}
@@ -434,7 +439,7 @@ namespace MobileMailService3
 			try {
 				// No current row, or an empty cell, throws here and is ignored, so nothing goes to
 				// the mail form.
-				string address=(string)this.dataAddressTable.Rows[this.dataGridAddress.CurrentRowIndex]["mailAddress"];
+				string address=(string)((DataRowView)this.BindingContext[this.dataSetAddress,"TableAddress"].Current)["mailAddress"];
 				mf.addToAddress(address);
 				this.mf.Activate();
 			} catch (System.Exception ex) {
@@ -446,14 +451,15 @@ namespace MobileMailService3
 		/// </summary>
 		private void deletePerson() {
 			try {
+				DataRowView row=(DataRowView)this.BindingContext[this.dataSetAddress,"TableAddress"].Current;
 				if (MessageBox.Show(
-					(string)this.dataAddressTable.Rows[this.dataGridAddress.CurrentRowIndex]["name"]+ "を削除しますか?",
+					(string)row["name"]+ "を削除しますか?",
 					"アドレス帳の削除",
 					MessageBoxButtons.YesNo,
 					MessageBoxIcon.Question)== DialogResult.Yes) {
 					// Delete only marks the row; the file is rewritten on the next save, at the
 					// latest when the form closes.
-					this.dataAddressTable.Rows[this.dataGridAddress.CurrentRowIndex].Delete();
+					row.Delete();
 					this.label3.Text="";
 					// Both stay off until showSelectedPerson picks another row.
 					this.buttonSend.Enabled=false;
@@ -468,8 +474,9 @@ namespace MobileMailService3
 		/// </summary>
 		private void showSelectedPerson() {
 			try {
-				string name=(string)this.dataAddressTable.Rows[this.dataGridAddress.CurrentRowIndex]["name"];
-				string mailAddress=(string)this.dataAddressTable.Rows[this.dataGridAddress.CurrentRowIndex]["mailAddress"];
+				DataRowView row=(DataRowView)this.BindingContext[this.dataSetAddress,"TableAddress"].Current;
+				string name=(string)row["name"];
+				string mailAddress=(string)row["mailAddress"];
 				this.label3.Text=name + "(" +  mailAddress+ ")";
 				this.buttonSend.Enabled=true;
 				this.buttonDelete.Enabled=true;

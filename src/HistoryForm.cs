@@ -26,6 +26,7 @@ namespace MobileMailService3
 		private System.Windows.Forms.DataGridTextBoxColumn dataGridTextBoxColumnBody;
 		private System.Windows.Forms.DataGridTextBoxColumn dataGridTextBoxColumnDate;
 		private string filename = "history.xml";
+		private bool readError = false;
 		private System.Windows.Forms.Panel panel1;
 		private AxSHDocVw.AxWebBrowser axWebBrowser1;
 		/// <summary>
@@ -269,32 +270,36 @@ namespace MobileMailService3
 
 		private void save()
 		{
+			if (readError) return;
 			// Create truncates the file, so the whole list is rewritten on each save.
-			FileStream fs = new FileStream(filename,FileMode.Create);
+			using (FileStream fs = new FileStream(filename,FileMode.Create)){
 			XmlTextWriter xw = new XmlTextWriter(fs,System.Text.Encoding.UTF8);
 			xw.Formatting = Formatting.Indented;
 			dataSetHistory.WriteXml(xw);
 			xw.Close();
+			}
 		}
 
 		private void load()
 		{
-			// A missing file leaves the list empty. Any read error is swallowed, keeping whatever
-			// rows were read.
+			// A missing file leaves the list empty. A read error keeps whatever rows were read, and
+			// save then leaves the file as it is.
 			try
 			{
 				System.IO.FileInfo fInfo = new System.IO.FileInfo(filename);
 				if (fInfo.Exists){
-					FileStream fs = new FileStream(filename,FileMode.Open);
+					using (FileStream fs = new FileStream(filename,FileMode.Open)){
 					XmlTextReader xr = new XmlTextReader(fs);
 					// External entities and DTDs in the file are not fetched.
 					xr.XmlResolver = null;
 					dataSetHistory.ReadXml(xr);
 					xr.Close();
+					}
 				}
 			} 
 			catch 
 			{
+				readError = true;
 			}
 		}
 
@@ -355,10 +360,10 @@ namespace MobileMailService3
 		{
 			try{
 			// Column lookup by name ignores case when only one column matches, so "subject" finds
-			// the Subject column. The grid's current row index is used directly as a row index in
-			// the table.
-			string subject = (string)dataTableHistory.Rows[dataGridHistory.CurrentRowIndex]["subject"];
-			string body = (string)dataTableHistory.Rows[dataGridHistory.CurrentRowIndex]["body"];
+			// the Subject column. The row is the grid's current one, as sorted and shown.
+			DataRowView row = (DataRowView)BindingContext[dataSetHistory, "HistoryTable"].Current;
+			string subject = (string)row["subject"];
+			string body = (string)row["body"];
 			// 全てのモバイルメールに共通な表記で表現されたファイルを取り出す
 			string text = subject + body;
 			EmojiForm ef = new EmojiForm();
@@ -421,11 +426,15 @@ namespace MobileMailService3
 
 		private void deleteHistory()
 		{
-			DialogResult dr = MessageBox.Show((string)dataTableHistory.Rows[dataGridHistory.CurrentRowIndex]["subject"]+"を削除しますか?","送信履歴の削除",MessageBoxButtons.YesNo, MessageBoxIcon.Question );
+			try{
+			DataRowView row = (DataRowView)BindingContext[dataSetHistory, "HistoryTable"].Current;
+			DialogResult dr = MessageBox.Show((string)row["subject"]+"を削除しますか?","送信履歴の削除",MessageBoxButtons.YesNo, MessageBoxIcon.Question );
 			if(dr == DialogResult.Yes){
 				// This only marks the row deleted. WriteXml leaves it out, so the file changes at
 				// the next save, on close or on the next add.
-				dataTableHistory.Rows[dataGridHistory.CurrentRowIndex].Delete();
+				row.Delete();
+			}
+			}catch(System.IndexOutOfRangeException){
 			}
 		}
 

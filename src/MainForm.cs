@@ -789,10 +789,16 @@ namespace MobileMailService3
 			recentAddressRows=addressForm.getRecentAddress();
 			if(recentAddressRows!=null)
 			{
+				// Only the items that get an address are shown.
+				menuItemPop0.Visible=recentAddressRows.Length>0;
+				menuItemPop1.Visible=recentAddressRows.Length>1;
+				menuItemPop2.Visible=recentAddressRows.Length>2;
+				menuItemPop3.Visible=recentAddressRows.Length>3;
+				menuItemPop4.Visible=recentAddressRows.Length>4;
 				try
 				{
 					// If fewer than five rows come back, the first missing index throws and is
-					// swallowed, and the later items keep their previous text.
+					// swallowed, and the later items stay hidden.
 					menuItemPop0.Text=recentAddressRows[0]["mailAddress"]+"("+recentAddressRows[0]["name"]+")";
 					menuItemPop1.Text=recentAddressRows[1]["mailAddress"]+"("+recentAddressRows[1]["name"]+")";
 					menuItemPop2.Text=recentAddressRows[2]["mailAddress"]+"("+recentAddressRows[2]["name"]+")";

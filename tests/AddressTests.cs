@@ -82,6 +82,43 @@ namespace MobileMailService3.Tests
 			Click(main, "menuItemPop1_Click");
 			Click(main, "menuItemPop0_Click");
 			Assert.Equal("friend@mobile.example,mother@mobile.example", Field<TextBox>(main, "textBoxToAddress").Text);
+			Assert.False(Field<MenuItem>(main, "menuItemPop3").Visible);
+		}
+
+		[Fact]
+		public void SortedBookPicksSendsAndDeletesTheRowShown()
+		{
+			WriteBook();
+			MainForm main = new MainForm();
+			AddressForm book = new AddressForm();
+			book.setMailForm(main);
+			book.Show();
+			// As a click on the column header does: old, mother, friend.
+			((DataView)((CurrencyManager)book.BindingContext[Field<DataSet>(book, "dataSetAddress"), "TableAddress"]).List).Sort = "mailAddress DESC";
+			Field<DataGrid>(book, "dataGridAddress").CurrentRowIndex = 0;
+			Click(book, "dataGridAddress_Click");
+
+			Assert.Equal("昔(old@mobile.example)", Field<Label>(book, "label3").Text);
+			Click(book, "buttonSend_Click");
+			Assert.Equal("old@mobile.example", Field<TextBox>(main, "textBoxToAddress").Text);
+			Assert.Equal(new[] { "アドレス帳の削除" }, ClosingDialogs(null, () => Click(book, "buttonDelete_Click"), DialogResult.Yes));
+			book.Close();
+			Assert.Equal(new[] { "mother@mobile.example", "friend@mobile.example" },
+				new AddressForm().getRecentAddress().Select(r => (string)r["mailAddress"]));
+		}
+
+		[Fact]
+		public void UnreadableAddressBookAndHistoryAreNotOverwritten()
+		{
+			File.WriteAllText("address.xml", "<NewDataSet><TableAddress><no>1</no><name>友達</name>");
+			File.WriteAllText("history.xml", "<NewDataSet><HistoryTable><No>1</No><To>friend");
+			AddressForm book = new AddressForm();
+			book.addPerson("母", "mother@mobile.example");
+			Call(book, "AddressForm_Closing", null, new CancelEventArgs());
+			new HistoryForm().addHistory("friend@mobile.example", "件名", "本文");
+
+			Assert.Equal("<NewDataSet><TableAddress><no>1</no><name>友達</name>", File.ReadAllText("address.xml"));
+			Assert.Equal("<NewDataSet><HistoryTable><No>1</No><To>friend", File.ReadAllText("history.xml"));
 		}
 	}
 }

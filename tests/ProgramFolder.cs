@@ -76,10 +76,10 @@ namespace MobileMailService3.Tests
 		}
 
 		/// <summary>
-		/// Runs action and closes each modal window (a MessageBox) it opens, noting the main
-		/// form's status at that moment.
+		/// Runs action and closes each modal window (a MessageBox) it opens with answer, noting
+		/// the main form's status at that moment, or without a main form the window's title.
 		/// </summary>
-		protected static List<string> ClosingDialogs(MainForm form, Action action)
+		protected static List<string> ClosingDialogs(MainForm form, Action action, DialogResult answer = DialogResult.Cancel)
 		{
 			List<string> seen = new List<string>();
 			Timer timer = new Timer();
@@ -90,8 +90,8 @@ namespace MobileMailService3.Tests
 				{
 					if (dialog.Modal)
 					{
-						seen.Add(Status(form));
-						dialog.Close();
+						seen.Add(form == null ? dialog.Text : Status(form));
+						dialog.DialogResult = answer;
 					}
 				}
 			};
