@@ -74,7 +74,8 @@ namespace MobileMailService3
                     string key;
                     key = "CHANGEME";
 
-                    FileStream fs = new FileStream(outf3, FileMode.Create);
+                    using (FileStream fs = new FileStream(outf3, FileMode.Create))
+                    {
                     string[] strs = text.Split(',');
                     foreach (string s in strs)
                     {
@@ -83,14 +84,13 @@ namespace MobileMailService3
                             fs.WriteByte(Convert.ToByte(Convert.ToInt32(s)));
                         }
                     }
-
-                    fs.Close();
+                    }
 
                     DecryptFile(outf3, outf4, key);
 
                     StreamReader fr = new StreamReader(outf4);
                     string retstr;
-                    retstr = fr.ReadLine();
+                    retstr = fr.ReadToEnd();
                     fr.Close();
                     return retstr;
                 }
@@ -141,18 +141,20 @@ namespace MobileMailService3
             DES.IV = ASCIIEncoding.ASCII.GetBytes(sKey);
 
             //Create a file stream to read the encrypted file back.
-            FileStream fsread = new FileStream(sInputFilename, FileMode.Open, FileAccess.Read);
+            using (FileStream fsread = new FileStream(sInputFilename, FileMode.Open, FileAccess.Read))
+            {
             //Create a DES decryptor from the DES instance.
             ICryptoTransform desdecrypt = DES.CreateDecryptor();
             //Create crypto stream set to read and do a 
             //DES decryption transform on incoming bytes.
             CryptoStream cryptostreamDecr = new CryptoStream(fsread, desdecrypt, CryptoStreamMode.Read);
-            StreamWriter fsDecrypted = new StreamWriter(sOutputFilename);
+            using (StreamWriter fsDecrypted = new StreamWriter(sOutputFilename))
+            {
             fsDecrypted.Write(new StreamReader(cryptostreamDecr).ReadToEnd());
 
             fsDecrypted.Flush();
-            fsDecrypted.Close();
-            fsread.Close();
+            }
+            }
         }
 
     }

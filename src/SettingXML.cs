@@ -11,14 +11,14 @@ namespace MobileMailService3
     public class SettingXML
     {
         private string _pop3Address;
-        private string _smtpAddress;
+        private string _smtpAddress = "";
         private string _id;
         private string _password;
         private string _signiture;
-        private string _myMobileAddress;
+        private string _myMobileAddress = "";
         private string _filename;
-        private string _usePop3;
-        private string _useReset;
+        private string _usePop3 = "0";
+        private string _useReset = "0";
 
         public SettingXML()
         {

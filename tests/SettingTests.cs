@@ -1,5 +1,6 @@
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Xunit;
 
@@ -50,6 +51,30 @@ namespace MobileMailService3.Tests
 			Click(form, "buttonSend_Click");
 
 			Assert.Equal("あて先，SMTP，携帯電話のアドレスが入力されていません．", Status(form));
+
+			// Without mms.xml the settings open empty and the send stops the same way.
+			File.Delete("mms.xml");
+			form.setStatus("");
+			Click(form, "buttonSend_Click");
+			Assert.Equal("あて先，SMTP，携帯電話のアドレスが入力されていません．", Status(form));
+			Assert.False(Field<CheckBox>(new SettingForm(), "checkBoxUsePop3").Checked);
+		}
+
+		[Fact]
+		public void PasswordReadsBackWholeAfterCorruptOnes()
+		{
+			Settings.password = "pass\r\nword";
+			Settings.save();
+			string good = File.ReadAllText("mms.xml", Encoding.GetEncoding("Shift_JIS"));
+			foreach (string corrupt in new[] { "x,", "1,2,3,4,5,6,7,8," })
+			{
+				File.WriteAllText("mms.xml", Regex.Replace(good, "<password>.*</password>", "<password>" + corrupt + "</password>"), Encoding.GetEncoding("Shift_JIS"));
+				SettingXML read = new SettingXML();
+				read.filename = "mms.xml";
+				File.WriteAllText("mms.xml", good, Encoding.GetEncoding("Shift_JIS"));
+				read.filename = "mms.xml";
+				Assert.Equal("pass\r\nword", read.password);
+			}
 		}
 	}
 }
