@@ -71,9 +71,12 @@ namespace Velsavex.Forms
             Graphics g = pe.Graphics;
             Rectangle rect = ClientRectangle;
             rect.Inflate(-2, -2);
-            Brush grad = new LinearGradientBrush(new Rectangle(rect.X, rect.Y, rect.Width, rect.Height), startColor, endColor, angle);
-            g.FillRectangle(grad, rect);
-            g.DrawString(this.Text, this.Font, new SolidBrush(this.ForeColor), rect, format);
+            using (Brush grad = new LinearGradientBrush(new Rectangle(rect.X, rect.Y, rect.Width, rect.Height), startColor, endColor, angle))
+            using (Brush text = new SolidBrush(this.ForeColor))
+            {
+                g.FillRectangle(grad, rect);
+                g.DrawString(this.Text, this.Font, text, rect, format);
+            }
         }
     }
 }
